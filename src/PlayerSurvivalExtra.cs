@@ -1,0 +1,6 @@
+using UnityEngine;
+
+[System.Serializable]
+internal class PlayerSurvivalExtra : Player
+{
+}
