@@ -33,7 +33,7 @@ class PowerupSpawner1 : MonoBehaviour
         }
     }
 
-    public void Main()
+    public void Start()
     {
         InvokeRepeating("SpawnObjects", 20, spawnSpeed);
     }

@@ -36,7 +36,7 @@ class SpawnPaddles : MonoBehaviour
         {
             paddle1.SetActive(true);
         }
-        if (randomValue > 1 && randomValue <= 2)
+        if (randomValue >= 1 && randomValue <= 2)
         {
             paddle2.SetActive(true);
         }

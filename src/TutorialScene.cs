@@ -36,6 +36,7 @@ public class TutorialScene : MonoBehaviour
 		StartCoroutine(typerScript.TypeIn());
 		audSource.clip = tutorialAudio[0];
 		audSource.Play();
+		Invoke("GoToGameplay", tutorialAudio[0].length);
 		highlightImage.rectTransform.position = buttonPositons[0].rectTransform.position;
 	}
 
@@ -46,6 +47,7 @@ public class TutorialScene : MonoBehaviour
 		StartCoroutine(typerScript.TypeIn());
 		audSource.clip = tutorialAudio[1];
 		audSource.Play();
+		Invoke("GoToPlayPartTwo", tutorialAudio[1].length);
 		highlightImage.rectTransform.position = buttonPositons[1].rectTransform.position;
 	}
 
@@ -67,6 +69,7 @@ public class TutorialScene : MonoBehaviour
 		StartCoroutine(typerScript.TypeIn());
 		audSource.clip = tutorialAudio[3];
 		audSource.Play();
+		Invoke("GoToPressOn", tutorialAudio[3].length);
 		highlightImage.rectTransform.position = buttonPositons[2].rectTransform.position;
 	}
 
@@ -82,6 +85,13 @@ public class TutorialScene : MonoBehaviour
 		highlightImage.rectTransform.position = buttonPositons[3].rectTransform.position;
 	}
 
+	void SpawnInObjects()
+	{
+		ball.SetActive(true);
+		paddle.SetActive(true);
+		Invoke("GoToSettings", tutorialAudio[2].length);
+	}
+
 	void ActivateTeleportText()
 	{
 		teleportText.SetActive (true);
@@ -95,6 +105,7 @@ public class TutorialScene : MonoBehaviour
 	void InvokeColourRamp1()
 	{
 		x1 = x1 += 0.1f;
+		ballRenderer.color = new Color(ballRenderer.color.r, ballRenderer.color.g, ballRenderer.color.b, x1);
 
 		if (x1 >= 1)
 		{
@@ -106,6 +117,7 @@ public class TutorialScene : MonoBehaviour
 	void InvokeColourRamp2()
 	{
 		x2 = x2 += 0.1f;
+		paddleRenderer.color = new Color(paddleRenderer.color.r, paddleRenderer.color.g, paddleRenderer.color.b, x2);
 
 		if (x2 >= 1)
 		{
