@@ -94,10 +94,9 @@ namespace UnityEngine
             Camera camera = Camera.main;
             foreach (GameObject seen in scene.Where(o => o.activeInHierarchy && camera != null && o.GetComponent<Renderer>() != null))
             {
-                bool visible = camera.Sees(seen.transform.position);
-                if (seen.wasVisible && !visible)
+                if (seen.wasVisible && !camera.Sees(seen.transform.position))
                     seen.SendMessage("OnBecameInvisible", null);
-                seen.wasVisible = visible;
+                seen.wasVisible = camera.Sees(seen.transform.position);
             }
             frameCount++;
             foreach (GameObject gone in destroyed.ToList())
