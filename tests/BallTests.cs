@@ -24,17 +24,17 @@ public class BallTests
         Game game = new Game();
         Rigidbody2D ballBody = game.ballObject.GetComponent<Rigidbody2D>();
         Engine.Run(1.1f);
-        Game.Touch(game.paddle, Game.Body("SlowBall", "SlowBall", 0, 0));
+        game.Collect("SlowBall");
         Engine.Frame();
         Assert.Equal(10, ballBody.velocity.magnitude, 3);
         Engine.Run(15.1f);
         Assert.Equal(20, ballBody.velocity.magnitude, 3);
-        Game.Touch(game.paddle, Game.Body("SpeedUpBall", "SpeedUpBall", 0, 0));
+        game.Collect("SpeedUpBall");
         Engine.Frame();
         Assert.Equal(35, ballBody.velocity.magnitude, 3);
         Engine.Run(15.1f);
         Assert.Equal(20, ballBody.velocity.magnitude, 3);
-        Game.Touch(game.paddle, Game.Body("GrowBall", "GrowBall", 0, 0));
+        game.Collect("GrowBall");
         Assert.Equal(4, game.ballObject.transform.localScale.x);
         Engine.Run(10.1f);
         Assert.Equal(1, game.ballObject.transform.localScale.x);
@@ -64,34 +64,24 @@ public class BallTests
     }
 
     [Fact]
-    public void EnemyFollowsTheBallAndFreezeEnemyHoldsItFor10Seconds()
-    {
-        Game.Level("NearingUrAnus");
-        Game game = new Game();
-        GameObject enemy = Game.Body("Enemy", "Enemy", -4, 4);
-        enemy.AddComponent<EnemyAI>();
-        Engine.Frame();
-        Assert.Equal(-4 + 4 * 0.9 * 0.02, enemy.transform.position.x, 4);
-        Game.Touch(game.paddle, Game.Body("FreezeEnemy", "FreezeEnemy", 0, 0));
-        float frozenAt = enemy.transform.position.x;
-        Engine.Run(9.9f);
-        Assert.Equal(frozenAt, enemy.transform.position.x);
-        Engine.Run(0.2f);
-        Assert.True(enemy.transform.position.x > frozenAt);
-    }
-
-    [Fact]
-    public void SlowEnemyAndInvertEnemyChangeItsSpeedForAWhile()
+    public void EnemyFollowsTheBallAndItsPowerUpsFreezeSlowAndInvertItForAWhile()
     {
         Game.Level("NearingUrAnus");
         Game game = new Game();
         EnemyAI enemy = Game.Body("Enemy", "Enemy", -4, 4).AddComponent<EnemyAI>();
         Engine.Frame();
-        Game.Touch(game.paddle, Game.Body("SlowEnemy", "SlowEnemy", 0, 0));
+        Assert.Equal(-4 + 4 * 0.9 * 0.02, enemy.transform.position.x, 4);
+        game.Collect("FreezeEnemy");
+        float frozenAt = enemy.transform.position.x;
+        Engine.Run(9.9f);
+        Assert.Equal(frozenAt, enemy.transform.position.x);
+        Engine.Run(0.2f);
+        Assert.True(enemy.transform.position.x > frozenAt);
+        game.Collect("SlowEnemy");
         Assert.Equal(0.3f, enemy.movementSpeed);
         Engine.Run(10.1f);
         Assert.Equal(0.9f, enemy.movementSpeed);
-        Game.Touch(game.paddle, Game.Body("InvertEnemy", "InvertEnemy", 0, 0));
+        game.Collect("InvertEnemy");
         float before = enemy.transform.position.x;
         Engine.Frame();
         Assert.True(enemy.transform.position.x < before);
@@ -108,7 +98,7 @@ public class BallTests
         Game.Body("Asteroid", "Asteroid", -2, 2);
         GameObject star = Game.Body("Star1", "Stars", 0, 3);
         Engine.Frame();
-        Game.Touch(game.paddle, Game.Body("ClearField", "ClearField", 0, 0));
+        game.Collect("ClearField");
         Engine.Frame();
         Assert.Empty(GameObject.FindGameObjectsWithTag("Asteroid"));
         Assert.Equal("   Score: 4", game.player.scoreText.text);
@@ -122,7 +112,7 @@ public class BallTests
         Game.Level("KuiperBelt");
         Game game = new Game();
         Engine.Frame();
-        Game.Touch(game.paddle, Game.Body("GrowPlayer", "GrowPlayer", 0, 0));
+        game.Collect("GrowPlayer");
         Engine.Run(2);
         Assert.Equal(3, game.paddle.transform.localScale.x, 1);
         Assert.Equal(2, game.paddle.transform.localScale.y, 1);

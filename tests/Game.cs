@@ -71,6 +71,12 @@ sealed class Game
         struck.SendMessage("OnCollisionEnter2D", new Collision2D(by.GetComponent<Collider2D>()));
     }
 
+    // The paddle touches a power-up of that name.
+    public void Collect(string powerUp)
+    {
+        Touch(paddle, Body(powerUp, powerUp, 0, 0));
+    }
+
     public static void Touch(GameObject touched, GameObject by)
     {
         touched.SendMessage("OnTriggerEnter2D", by.GetComponent<Collider2D>());

@@ -87,7 +87,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void SettingsStartWithDefaultsAndShowEachLevelsStars()
+    public void SettingsStartWithDefaultsShowEachLevelsStarsAndSaveChanges()
     {
         Game.Level("Menu");
         PlayerPrefs.DeleteAll();
@@ -103,22 +103,14 @@ public class LevelTests
         Assert.Equal(2, PlayerPrefs.GetInt("Difficulty"));
         Assert.Equal(new[] { false, true, false, false }, menu.difficulties.Select(i => i.enabled));
         Assert.Equal(new[] { 2, 0, 1, 0, 0, 0, 3 }, new[] { 3, 6, 9, 12, 15, 18, 21 }.Select(menu.Achieved));
-    }
 
-    [Fact]
-    public void SettingsSaveTheDifficultyVibrationAndVolumes()
-    {
-        Game.Level("Menu");
-        PlayerPrefs.SetInt("Toggle", 1);
-        Menu menu = new Menu();
-        Assert.Equal("Vibration On", menu.toggleText.text);
         menu.settings.SetDifficultyLevel3();
         Assert.Equal(3, PlayerPrefs.GetInt("Difficulty"));
         Assert.Equal(new[] { false, false, true, false }, menu.difficulties.Select(i => i.enabled));
-        menu.vibration.isOn = false;
+        menu.vibration.isOn = true;
         menu.settings.ToggleVibrationalFeedback();
-        Assert.Equal(0, PlayerPrefs.GetInt("Toggle"));
-        Assert.Equal("Vibration Off", menu.toggleText.text);
+        Assert.Equal(1, PlayerPrefs.GetInt("Toggle"));
+        Assert.Equal("Vibration On", menu.toggleText.text);
         menu.music.value = 0.4f;
         menu.settings.SetMusicVolume();
         Assert.Equal(0.4f, menu.musicVolume.volume);

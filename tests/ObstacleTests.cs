@@ -12,7 +12,7 @@ public class ObstacleTests
         Game.Level("KuiperBelt");
         Game game = new Game();
         Engine.Frame();
-        Game.Touch(game.paddle, Game.Body("PlasmaGun", "PlasmaGun", 0, 0));
+        game.Collect("PlasmaGun");
         Engine.Run(0.25f);
         GameObject[] beams = GameObject.FindGameObjectsWithTag("PlasmaBeam");
         Assert.Equal(6, beams.Length);
@@ -24,12 +24,16 @@ public class ObstacleTests
     }
 
     [Fact]
-    public void BeamHittingAnAsteroidScoresDestroysItAndExplodes()
+    public void BeamDestroysAnAsteroidForPointsAndTenHitsTakeABlackHoleAStarAndARandomPaddleAwayFor10Seconds()
     {
-        Game.Level("KuiperBelt");
+        Game.Level("ProximaCentauri");
         Game game = new Game();
+        GameObject beam = (GameObject)UnityEngine.Object.Instantiate(game.player.plasmaBeam.gameObject, Vector3.zero, Quaternion.identity);
         GameObject asteroid = Game.Body("Asteroid", "Asteroid", 0, 2);
-        GameObject beam = (GameObject)UnityEngine.Object.Instantiate(game.player.plasmaBeam.gameObject, new Vector3(0, 2, 0), Quaternion.identity);
+        BlackHole blackHole = Game.Body("Black hole", "BlackHole2", 3, 3).AddComponent<BlackHole>();
+        Star star = Game.Body("Star3", "Stars", -3, 3).AddComponent<Star>();
+        RandomPaddle paddle = Game.Body("Random paddle", "RandomPaddle4", 0, 3).AddComponent<RandomPaddle>();
+        paddle.paddleExplosion = Game.Prefab("Debris", "Debris");
         Engine.Frame();
         Game.Touch(beam, asteroid);
         Engine.Frame();
@@ -37,19 +41,7 @@ public class ObstacleTests
         Assert.Equal("   Score: 2", game.player.scoreText.text);
         Assert.NotNull(GameObject.FindWithTag("Explosion"));
         Assert.True(beam.GetComponent<PlasmaBeam>().asteroidExplosionSound.isPlaying);
-    }
 
-    [Fact]
-    public void TenBeamHitsTakeABlackHoleAStarAndARandomPaddleAwayFor10Seconds()
-    {
-        Game.Level("ProximaCentauri");
-        Game game = new Game();
-        GameObject beam = (GameObject)UnityEngine.Object.Instantiate(game.player.plasmaBeam.gameObject, Vector3.zero, Quaternion.identity);
-        BlackHole blackHole = Game.Body("Black hole", "BlackHole2", 3, 3).AddComponent<BlackHole>();
-        Star star = Game.Body("Star3", "Stars", -3, 3).AddComponent<Star>();
-        RandomPaddle paddle = Game.Body("Random paddle", "RandomPaddle4", 0, 3).AddComponent<RandomPaddle>();
-        paddle.paddleExplosion = Game.Prefab("Explosion", "Explosion");
-        Engine.Frame();
         for (int hit = 0; hit < 10; hit++)
         {
             Game.Touch(beam, blackHole.gameObject);
@@ -59,7 +51,7 @@ public class ObstacleTests
         Engine.Frame();
         Assert.All(new MonoBehaviour[] { blackHole, star, paddle }, o => Assert.False(o.gameObject.activeInHierarchy));
         Assert.Equal(0, blackHole.hitCount + star.hitCount + paddle.hitCount);
-        Assert.NotNull(GameObject.FindWithTag("Explosion"));
+        Assert.NotNull(GameObject.FindWithTag("Debris"));
         Engine.Run(10);
         Assert.All(new MonoBehaviour[] { blackHole, star, paddle }, o => Assert.True(o.gameObject.activeInHierarchy));
     }

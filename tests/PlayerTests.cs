@@ -115,7 +115,7 @@ public class PlayerTests
         Game game = new Game();
         Engine.Frame();
         Assert.Equal(" :8", game.ball.lifeText.text);
-        Game.Touch(game.paddle, Game.Body("PlusOneLife", "PlusOneLife", 0, 0));
+        game.Collect("PlusOneLife");
         Assert.Equal(" :9", game.ball.lifeText.text);
         Assert.False(PlayerPrefs.HasKey("BonusLivesRewardAmount"));
     }
@@ -134,7 +134,7 @@ public class PlayerTests
         Game.Level("KuiperBelt");
         Game game = new Game();
         Engine.Frame();
-        Game.Touch(game.paddle, Game.Body(powerUp, powerUp, 0, 0));
+        game.Collect(powerUp);
         Assert.True(game.powerUpAudio.isPlaying);
         Assert.Equal(new[] { name }, Enumerable.Range(0, 8).Where(i => game.powerUpNames[i].isPlaying));
     }
@@ -145,9 +145,9 @@ public class PlayerTests
         Game.Level("KuiperBelt");
         Game game = new Game();
         Engine.Frame();
-        Game.Touch(game.paddle, Game.Body("PlusFive", "PlusFive", 0, 0));
+        game.Collect("PlusFive");
         Assert.Equal("   Score: 5", game.player.scoreText.text);
-        Game.Touch(game.paddle, Game.Body("ExtraTime", "ExtraTime", 0, 0));
+        game.Collect("ExtraTime");
         Engine.Frame();
         Assert.Equal("   Time: 1010", game.timeText.text);
     }

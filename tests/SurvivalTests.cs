@@ -70,8 +70,8 @@ public class SurvivalTests
         game.Hit(game.paddle, game.ballObject);
         Engine.Frame();
         Assert.Equal(-4, game.paddle.transform.position.y);
-        Game.Touch(game.paddle, Game.Body("PlusFive", "PlusFive", 0, 0));
-        Game.Touch(game.paddle, Game.Body("GrowBall", "GrowBall", 0, 0));
+        game.Collect("PlusFive");
+        game.Collect("GrowBall");
         Assert.Equal(2, PlayerPrefs.GetInt("PowerupsCollectedInSurvival"));
     }
 }

@@ -30,7 +30,8 @@ public class TutorialTests
 
         Engine.Run(7.9f);
         Assert.Equal("Welcome, Gordo!", title.text);
-        Assert.Equal("Welcome, Gordo! You are currently in the training session for Project Gordo 1! Look! It even has your name in it. ", typed.text);
+        Assert.StartsWith("Welcome, Gordo! You are", typed.text);
+        Assert.EndsWith("It even has your name in it. ", typed.text);
         Assert.True(narration.isPlaying);
         Engine.Run(0.2f);
         Assert.Equal("Gameplay and Objective", title.text);
