@@ -49,7 +49,7 @@ for (int hit = 0; hit < 3; hit++)
 {
     Input.mousePosition = new Vector3(300 + hit * 100, 240, 0);
     Engine.Run(1);
-    ball.transform.position = paddle.transform.position + Vector3.up;
+    ball.transform.position = new Vector3(paddle.transform.position.x, -3, 0);
     paddle.SendMessage("OnCollisionEnter2D", new Collision2D(ball.GetComponent<Collider2D>()));
 }
 plusFive.transform.position = paddle.transform.position;

@@ -41,7 +41,7 @@ class Ball : MonoBehaviour
 		transform.position = servePosition;
 		GetComponent<Rigidbody2D> ().velocity = Vector2.zero;
 		yield return new WaitForSeconds (serveWait);
-		GetComponent<Rigidbody2D> ().velocity = new Vector2 (UnityEngine.Random.Range (0, 2) * 2 - 1, -1).normalized * speed;
+		GetComponent<Rigidbody2D> ().velocity = new Vector2 (Random.Range (0, 2) * 2 - 1, -1).normalized * speed;
 	}
 
 	void FixedUpdate()

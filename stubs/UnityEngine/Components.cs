@@ -64,7 +64,7 @@ namespace UnityEngine
 
         public static Camera main
         {
-            get { return Array.ConvertAll(GameObject.FindGameObjectsWithTag("MainCamera"), o => o.GetComponent<Camera>()).FirstOrDefault(c => c != null); }
+            get { return GameObject.FindGameObjectsWithTag("MainCamera").Select(o => o.GetComponent<Camera>()).FirstOrDefault(c => c != null); }
         }
 
         public Vector3 ScreenToWorldPoint(Vector3 position)
