@@ -81,7 +81,8 @@ namespace UnityEngine
                     continue;
                 if (call.repeatRate < 0)
                     invokes.Remove(call);
-                call.due += call.repeatRate;
+                else
+                    call.due += call.repeatRate;
                 Call(call.owner, call.method, null);
             }
             foreach (Routine routine in routines.ToList())
