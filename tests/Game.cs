@@ -66,7 +66,7 @@ sealed class Game
             ("levelSetup", levelSetup));
     }
 
-    public void Hit(GameObject struck, GameObject by)
+    public static void Hit(GameObject struck, GameObject by)
     {
         struck.SendMessage("OnCollisionEnter2D", new Collision2D(by.GetComponent<Collider2D>()));
     }

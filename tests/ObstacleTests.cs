@@ -86,9 +86,8 @@ public class ObstacleTests
         Assert.Equal(4000, Math.Abs(paddles[0].GetComponent<Rigidbody2D>().velocity.x));
         for (int spawn = 0; spawn < 8; spawn++)
         {
-            foreach (GameObject paddle in paddles.Skip(1))
+            foreach (GameObject paddle in paddles)
                 paddle.SetActive(false);
-            paddles[0].SetActive(false);
             Engine.Run(5);
             Assert.Single(paddles, p => p.activeInHierarchy);
         }
@@ -103,11 +102,11 @@ public class ObstacleTests
         RuntimeAnimatorController pulse = new RuntimeAnimatorController();
         Game.Set(star.AddComponent<Star>(), ("pulseController", pulse));
         Rigidbody2D body = star.GetComponent<Rigidbody2D>();
-        star.SendMessage("OnCollisionEnter2D", new Collision2D(Game.Body("Wall", "LeftWall", -8, 3).GetComponent<Collider2D>()));
+        Game.Hit(star, Game.Body("Wall", "LeftWall", -8, 3));
         Assert.Equal(0.2, body.velocity.x, 3);
-        star.SendMessage("OnCollisionEnter2D", new Collision2D(Game.Body("Wall", "TopWall", 0, 5).GetComponent<Collider2D>()));
+        Game.Hit(star, Game.Body("Wall", "TopWall", 0, 5));
         Assert.Equal(-0.2, body.velocity.y, 3);
-        star.SendMessage("OnCollisionEnter2D", new Collision2D(Game.Body("Ball", "Ball", 0, 2).GetComponent<Collider2D>()));
+        Game.Hit(star, Game.Body("Ball", "Ball", 0, 2));
         Assert.Same(pulse, animator.runtimeAnimatorController);
         Engine.Run(1.32f);
         Assert.Null(animator.runtimeAnimatorController);

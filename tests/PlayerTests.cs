@@ -36,7 +36,7 @@ public class PlayerTests
         Game game = new Game();
         game.ball.isHeated = true;
         Engine.Frame();
-        game.Hit(game.paddle, game.ballObject);
+        Game.Hit(game.paddle, game.ballObject);
         Input.mousePosition = ScreenX600;
         Engine.Run(1.2f);
         Assert.True(game.fire.activeInHierarchy);
@@ -72,8 +72,8 @@ public class PlayerTests
         Game.Level("KuiperBelt", difficulty);
         Game game = new Game();
         Engine.Frame();
-        game.Hit(game.paddle, game.ballObject);
-        game.Hit(game.paddle, game.ballObject);
+        Game.Hit(game.paddle, game.ballObject);
+        Game.Hit(game.paddle, game.ballObject);
         Assert.Equal(score, game.player.scoreText.text);
     }
 
@@ -83,10 +83,10 @@ public class PlayerTests
         Game.Level("NearingUrAnus");
         Game game = new Game();
         Engine.Frame();
-        Assert.Equal("", Game.Printed(() => game.Hit(game.paddle, game.ballObject)));
+        Assert.Equal("", Game.Printed(() => Game.Hit(game.paddle, game.ballObject)));
         Assert.Equal("", game.player.scoreText.text);
         PlayerPrefs.SetInt("Toggle", 1);
-        Assert.Equal("Vibrate", Game.Printed(() => game.Hit(game.paddle, game.ballObject)).Trim());
+        Assert.Equal("Vibrate", Game.Printed(() => Game.Hit(game.paddle, game.ballObject)).Trim());
     }
 
     [Fact]

@@ -60,14 +60,14 @@ public class SurvivalTests
     {
         Engine.Frame();
         game.paddle.transform.position = new Vector3(0, -2, 0);
-        game.Hit(game.paddle, game.ballObject);
+        Game.Hit(game.paddle, game.ballObject);
         Assert.Equal(-4, game.paddle.transform.position.y);
         Assert.Equal(2, PlayerPrefs.GetInt("HighestScoreInSurvival"));
         trolls.messWithPlayerPosition = true;
-        game.Hit(game.paddle, game.ballObject);
+        Game.Hit(game.paddle, game.ballObject);
         Engine.Frame();
         Assert.True(game.paddle.transform.position.y > 5);
-        game.Hit(game.paddle, game.ballObject);
+        Game.Hit(game.paddle, game.ballObject);
         Engine.Frame();
         Assert.Equal(-4, game.paddle.transform.position.y);
         game.Collect("PlusFive");
