@@ -328,17 +328,17 @@ class Player : MonoBehaviour
 		GameObject blackHole3 = GameObject.FindWithTag ("BlackHole3");
 		GameObject blackHole4 = GameObject.FindWithTag ("BlackHole4");
 
-		blackHole1.SetActive (false);
-		blackHole2.SetActive (false);
-		blackHole3.SetActive (false);
-		blackHole4.SetActive (false);
+		if (blackHole1 != null) blackHole1.SetActive (false);
+		if (blackHole2 != null) blackHole2.SetActive (false);
+		if (blackHole3 != null) blackHole3.SetActive (false);
+		if (blackHole4 != null) blackHole4.SetActive (false);
 
 		yield return new WaitForSeconds (10);
 
-		blackHole1.SetActive (true);
-		blackHole2.SetActive (true);
-		blackHole3.SetActive (true);
-		blackHole4.SetActive (true);
+		if (blackHole1 != null) blackHole1.SetActive (true);
+		if (blackHole2 != null) blackHole2.SetActive (true);
+		if (blackHole3 != null) blackHole3.SetActive (true);
+		if (blackHole4 != null) blackHole4.SetActive (true);
 
 	}
 
@@ -358,6 +358,7 @@ class Player : MonoBehaviour
 		    Application.platform == RuntimePlatform.WindowsPhone8 || 
 		    Application.platform == RuntimePlatform.IPhonePlayer) 
 		{ 
+			if (Input.touchCount == 0) return; // no finger on the screen: the paddle stays
 			Vector2 playerPosX = Input.GetTouch (0).position; 
 			playerPosX = Camera.main.ScreenToWorldPoint (playerPosX); 
 			GetComponent<Rigidbody2D>().position = new Vector2 (playerPosX.x, GetComponent<Rigidbody2D>().position.y); 
@@ -523,6 +524,7 @@ class Player : MonoBehaviour
 		    Application.platform == RuntimePlatform.WindowsPhone8 || 
 		    Application.platform == RuntimePlatform.IPhonePlayer) 
 		{ 
+			if (Input.touchCount == 0) return; // no finger on the screen: the paddle stays
 			Vector2 playerPosX = Input.GetTouch (0).position; 
 			playerPosX = Camera.main.ScreenToWorldPoint (playerPosX); 
 			GetComponent<Rigidbody2D>().position = new Vector2 (-playerPosX.x, GetComponent<Rigidbody2D>().position.y); 

@@ -18,6 +18,7 @@ public class PlayerMovement : MonoBehaviour
 		if (Application.platform == RuntimePlatform.Android ||
 				    Application.platform == RuntimePlatform.WindowsPhone8 || 
 				    Application.platform == RuntimePlatform.IPhonePlayer) { 
+						if (Input.touchCount == 0) return; // no finger on the screen: the paddle stays
 						Vector2 playerPosX = Input.GetTouch (0).position; 
 						playerPosX = Camera.main.ScreenToWorldPoint (playerPosX); 
 						GetComponent<Rigidbody2D> ().position = new Vector2 (playerPosX.x, GetComponent<Rigidbody2D> ().position.y); 

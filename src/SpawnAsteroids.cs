@@ -12,7 +12,7 @@ class SpawnAsteroids : MonoBehaviour
     [Tooltip("The value which is multiplied by the screen height")]
     public float spawnPositionY2 = 0.48f;
 
-    protected void Start()
+    protected void OnEnable()
     {
         if (PlayerPrefs.GetInt("Difficulty") == 1)
         {

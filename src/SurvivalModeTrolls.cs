@@ -204,9 +204,9 @@ public class SurvivalModeTrolls : MonoBehaviour
 	IEnumerator DuplicateBall()
 	{
 		GameObject newBall = (GameObject) Instantiate(ballObject,new Vector3(0,4,0),Quaternion.identity);
-		StartCoroutine (ballScript.ShootBall());
+		StartCoroutine (newBall.GetComponent<Ball>().ShootBall());
 		yield return new WaitForSeconds(60);
-		ballScript.DestroyBall();
+		newBall.GetComponent<Ball>().DestroyBall();
 	}
 
 	void MessUpPlayerRotation()

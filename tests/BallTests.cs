@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -104,6 +105,22 @@ public class BallTests
         Assert.Equal("   Score: 4", game.player.scoreText.text);
         Assert.False(star.activeInHierarchy);
         Assert.NotNull(GameObject.FindWithTag("Flash"));
+    }
+
+    // BlackHole3 is away, as ten beam hits leave it, and ClearField comes twice.
+    [Fact]
+    public void ClearFieldTakesTheBlackHolesAwayFor10Seconds()
+    {
+        Game.Level("ProximaCentauri");
+        Game game = new Game();
+        GameObject[] blackHoles = Enumerable.Range(1, 4).Select(i => Game.Body("Black hole", "BlackHole" + i, i, 3)).ToArray();
+        blackHoles[2].SetActive(false);
+        Engine.Frame();
+        game.Collect("ClearField");
+        game.Collect("ClearField");
+        Assert.All(blackHoles, b => Assert.False(b.activeInHierarchy));
+        Engine.Run(10.1f);
+        Assert.Equal(new[] { true, true, false, true }, blackHoles.Select(b => b.activeInHierarchy));
     }
 
     [Fact]

@@ -18,6 +18,8 @@ public class SurvivalTests
         SpawnAsteroids spawner = trollsObject.AddComponent<SpawnAsteroids>();
         spawner.enabled = false;
         spawner.gameCamera = Game.camera;
+        spawner.spawnStart = 0.5f;
+        spawner.asteroids = Enumerable.Range(0, 5).Select(i => Game.Prefab("Asteroid", "Asteroid").transform).ToArray();
         trolls = trollsObject.AddComponent<SurvivalModeTrolls>();
         blackHole = Game.Body("Black hole", "BlackHole1", 3, 3);
         effector = Game.Body("Effector", "Untagged", -3, 0);
@@ -32,17 +34,18 @@ public class SurvivalTests
     }
 
     [Fact]
-    public void TrollsComeInTurnAndAreCounted()
+    public void TrollsComeInTurnOverAndOverAndAreCounted()
     {
         Engine.Run(2.1f);
         Assert.True(trolls.GetComponent<SpawnAsteroids>().enabled);
         Assert.Equal(1, PlayerPrefs.GetInt("TrollsSurpassedInSurvival"));
         Engine.Run(1);
         Assert.False(trolls.GetComponent<SpawnAsteroids>().enabled);
+        Assert.Single(GameObject.FindGameObjectsWithTag("Asteroid"));
         Engine.Run(2);
         Assert.True(trolls.messWithPlayerPosition);
         Engine.Run(4);
-        Assert.Equal(2, GameObject.FindGameObjectsWithTag("Ball").Length);
+        GameObject copy = GameObject.FindGameObjectsWithTag("Ball").Single(b => b != game.ballObject);
         Engine.Run(2);
         Assert.True(effector.activeInHierarchy);
         Engine.Run(2);
@@ -53,6 +56,11 @@ public class SurvivalTests
         Assert.Equal(14, PlayerPrefs.GetInt("LongestTimeInSurvival"));
         Engine.Run(2);
         Assert.Equal(7, PlayerPrefs.GetInt("TrollsSurpassedInSurvival"));
+        // Each 13 s round brings its asteroid; the copy goes 60 s after it came, and the ball in play stays.
+        Engine.Run(54);
+        Assert.Equal(6, GameObject.FindGameObjectsWithTag("Asteroid").Length);
+        Assert.False(copy.activeInHierarchy);
+        Assert.True(game.ballObject.activeInHierarchy);
     }
 
     [Fact]

@@ -64,6 +64,13 @@ namespace UnityEngine
                 behaviour.awoken = true;
                 Send(behaviour, "Awake", null);
             }
+            // OnEnable each time a behaviour comes to run: first, and again after it was disabled or its object inactive.
+            foreach (MonoBehaviour behaviour in objects.SelectMany(o => o.components).OfType<MonoBehaviour>().Where(b => b.awoken).ToList())
+            {
+                if (Running(behaviour) && !behaviour.onEnabled)
+                    Send(behaviour, "OnEnable", null);
+                behaviour.onEnabled = Running(behaviour);
+            }
             foreach (MonoBehaviour behaviour in behaviours.Where(b => !b.started && Running(b)))
             {
                 behaviour.started = true;

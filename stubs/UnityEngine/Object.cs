@@ -118,7 +118,7 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        internal bool awoken, started;
+        internal bool awoken, started, onEnabled;
 
         public void StartCoroutine(IEnumerator routine)
         {
@@ -143,7 +143,7 @@ namespace UnityEngine
         internal override Component CloneTo(GameObject owner)
         {
             MonoBehaviour copy = (MonoBehaviour)base.CloneTo(owner);
-            copy.awoken = copy.started = false;
+            copy.awoken = copy.started = copy.onEnabled = false;
             return copy;
         }
     }

@@ -39,6 +39,7 @@ namespace UnityEngine
     public static class Input
     {
         public static Vector3 mousePosition;
+        public static int touchCount;
 
         public static Touch GetTouch(int index)
         {
