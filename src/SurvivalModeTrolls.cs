@@ -300,13 +300,13 @@ public class SurvivalModeTrolls : MonoBehaviour
 
 	IEnumerator EnableBlackHoles()
 	{		
-		ballScript.FindBlackHoles();
-
 		for (int i = 0; i < blackHoles.Length; i++)
 		{
 			blackHoles [i].SetActive (true);
 			Instantiate (effectorSpawnEffect, blackHoles [i].transform.position, Quaternion.identity);
 		}
+
+		ballScript.FindBlackHoles();
 		
 		yield return new WaitForSeconds(25);
 		

@@ -21,7 +21,7 @@ public class SurvivalTests
         spawner.spawnStart = 0.5f;
         spawner.asteroids = Enumerable.Range(0, 5).Select(i => Game.Prefab("Asteroid", "Asteroid").transform).ToArray();
         trolls = trollsObject.AddComponent<SurvivalModeTrolls>();
-        blackHole = Game.Body("Black hole", "BlackHole1", 3, 3);
+        blackHole = Game.Body("Black hole", "BlackHole1", 3, -3);
         effector = Game.Body("Effector", "Untagged", -3, 0);
         blackHole.SetActive(false);
         effector.SetActive(false);
@@ -54,7 +54,9 @@ public class SurvivalTests
         Assert.False(game.ballObject.transform.GetChild(0).gameObject.activeInHierarchy);
         Assert.Equal(6, PlayerPrefs.GetInt("TrollsSurpassedInSurvival"));
         Assert.Equal(14, PlayerPrefs.GetInt("LongestTimeInSurvival"));
-        Engine.Run(2);
+        Engine.Run(1);
+        Assert.True(game.ballObject.GetComponent<Rigidbody2D>().velocity.x > 0); // bent toward the black hole
+        Engine.Run(1);
         Assert.Equal(7, PlayerPrefs.GetInt("TrollsSurpassedInSurvival"));
         // Each 13 s round brings its asteroid; the copy goes 60 s after it came, and the ball in play stays.
         Engine.Run(54);
