@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J4 ball, J11 enemy paddle, and the power-ups that change them for a while.
+// The ball, the enemy paddle, and the power-ups that change them for a while.
 public class BallTests
 {
     [Fact]

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// J6 power-up objects, J8 level timer, J13 settings, J15 win video.
+// Power-up objects, the level timer, settings, the win video.
 public class LevelTests
 {
     [Fact]

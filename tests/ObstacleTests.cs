@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J7 plasma gun, J9 asteroids, J10 obstacles.
+// The plasma gun, asteroids, obstacles.
 public class ObstacleTests
 {
     [Fact]

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J1 paddle control, J2 scoring, J3 lives, J5 power-ups on the paddle.
+// Paddle control, scoring, lives, power-ups on the paddle.
 public class PlayerTests
 {
     static Vector3 ScreenX600 = new Vector3(600, 240, 0);

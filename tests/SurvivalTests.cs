@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J12 survival mode.
+// Survival mode.
 public class SurvivalTests
 {
     readonly SurvivalModeTrolls trolls;

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// J14 tutorial, and J6's PowerupSpawner1.
+// The tutorial, and PowerupSpawner1.
 public class TutorialTests
 {
     [Fact]
