@@ -59,8 +59,6 @@ class Player : MonoBehaviour
 	}
 	protected virtual void FixedUpdate ()
 	{
-		bool s = true;
-
 		if (Application.loadedLevelName != "VSCanisMajoris") 
 		{
 		PlayerMovement ();
@@ -71,7 +69,7 @@ class Player : MonoBehaviour
 
 		if (Application.loadedLevelName == "VSCanisMajoris") 
 		{
-			if (playerFire.gameObject.activeInHierarchy != s) 
+			if (!playerFire.gameObject.activeInHierarchy) 
 				PlayerMovement ();
 		}
 		
@@ -117,7 +115,6 @@ class Player : MonoBehaviour
 	
 	protected virtual void OnCollisionEnter2D (Collision2D struckObject)
 	{
-		bool t = true;
 		if (struckObject.collider.tag == "Ball") 
 		{
 			
@@ -131,13 +128,12 @@ class Player : MonoBehaviour
 				PlayerPrefs.SetInt ("HighestScoreInSurvival", (int)playerScore);
 
 
-			 int x = -4;
-				GetComponent<Transform>().position = new Vector3 (transform.position.x, x, transform.position.z);
+				GetComponent<Transform>().position = new Vector3 (transform.position.x, -4, transform.position.z);
 				GetComponent<Rigidbody2D> ().velocity = Vector2.zero;
-			if (survivalTrolls.messWithPlayerPosition == t) 
+			if (survivalTrolls.messWithPlayerPosition) 
 			{
 				++hitCount;
-				while (hitCount % 2 != 0) {
+				if (hitCount % 2 != 0) {
 					MovePaddleUpwards ();
 					return;
 				}
@@ -145,7 +141,7 @@ class Player : MonoBehaviour
 			
 			}
 
-			if (theBall.isHeated == t) 
+			if (theBall.isHeated) 
 			{
 				Debug.Log ("Heated");
 				playerFire.gameObject.SetActive (true);
@@ -159,8 +155,7 @@ class Player : MonoBehaviour
 
 	void CheckFlames()
 	{
-		bool j = true;
-		if (playerFire.gameObject.activeInHierarchy == j)
+		if (playerFire.gameObject.activeInHierarchy)
 			flamingTime = flamingTime - Time.deltaTime;
 
 		if (flamingTime <= 0) 
