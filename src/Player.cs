@@ -7,8 +7,8 @@ using UnityEngine.UI;
 class Player : MonoBehaviour
 {
 	public float playerScore = 0;
-	float x = 1.6f;
-	float y = 1.6f;
+	float scaleX = 1.6f;
+	float scaleY = 1.6f;
 	float alpha = 1;
 	float pulseTimer = 1;
 	public Text scoreText;
@@ -77,7 +77,7 @@ class Player : MonoBehaviour
 	
 	protected virtual void Update ()
 	{		
-		Vector2 theScale = new Vector2 (x, y);
+		Vector2 theScale = new Vector2 (scaleX, scaleY);
 		GetComponent<Transform> ().localScale = theScale;
 		StopGrowth ();
 		StartCoroutine (ResetPlayerSize ());
@@ -354,15 +354,15 @@ class Player : MonoBehaviour
 		    Application.platform == RuntimePlatform.IPhonePlayer) 
 		{ 
 			if (Input.touchCount == 0) return; // no finger on the screen: the paddle stays
-			Vector2 playerPosX = Input.GetTouch (0).position; 
-			playerPosX = Camera.main.ScreenToWorldPoint (playerPosX); 
-			GetComponent<Rigidbody2D>().position = new Vector2 (playerPosX.x, GetComponent<Rigidbody2D>().position.y); 
+			Vector2 pointerPosition = Input.GetTouch (0).position; 
+			pointerPosition = Camera.main.ScreenToWorldPoint (pointerPosition); 
+			GetComponent<Rigidbody2D>().position = new Vector2 (pointerPosition.x, GetComponent<Rigidbody2D>().position.y); 
 
 		} else 
 		{ 
-			Vector2 playerPosX = Input.mousePosition; 
-			playerPosX = Camera.main.ScreenToWorldPoint (playerPosX); 
-			GetComponent<Rigidbody2D>().position = new Vector2 (playerPosX.x, GetComponent<Rigidbody2D>().position.y);
+			Vector2 pointerPosition = Input.mousePosition; 
+			pointerPosition = Camera.main.ScreenToWorldPoint (pointerPosition); 
+			GetComponent<Rigidbody2D>().position = new Vector2 (pointerPosition.x, GetComponent<Rigidbody2D>().position.y);
 		} 
 	}
 	
@@ -400,19 +400,19 @@ class Player : MonoBehaviour
 	
 	void GrowPlayerX()
 	{
-		x += Time.deltaTime;
+		scaleX += Time.deltaTime;
 	}
 	
 	void GrowPlayerY()
 	{
-		y += Time.deltaTime;
+		scaleY += Time.deltaTime;
 	}
 	
 	void StopGrowth()
 	{
-		if(y >= 2)
+		if(scaleY >= 2)
 			CancelInvoke("GrowPlayerY");
-		if(x >= 3)
+		if(scaleX >= 3)
 			CancelInvoke("GrowPlayerX");  	
 	}
 	
@@ -421,8 +421,8 @@ class Player : MonoBehaviour
 		if (GetComponent<Transform>().localScale.x > 1.6f) 
 		{
 			yield return new WaitForSeconds (15);
-			x = 1.6f;
-			y = 1.6f;
+			scaleX = 1.6f;
+			scaleY = 1.6f;
 		}
 	}
 	
@@ -436,41 +436,41 @@ class Player : MonoBehaviour
 	IEnumerator SlowBall()
 	{
 		var ball = GameObject.FindWithTag ("Ball");
-		var ballSpeed = ball.GetComponent<Ball> ();
-		ballSpeed.speed = 10;
+		var ballScript = ball.GetComponent<Ball> ();
+		ballScript.speed = 10;
 		yield return new WaitForSeconds (15);
 
 		if (PlayerPrefs.GetInt ("Difficulty") == 1)
-			ballSpeed.speed = 20;
+			ballScript.speed = 20;
 
 		if (PlayerPrefs.GetInt ("Difficulty") == 2)
-			ballSpeed.speed = 15;
+			ballScript.speed = 15;
 
 		if (PlayerPrefs.GetInt ("Difficulty") == 3)
-			ballSpeed.speed = 20;
+			ballScript.speed = 20;
 
 		if (PlayerPrefs.GetInt ("Difficulty") == 4)
-			ballSpeed.speed = 30;
+			ballScript.speed = 30;
 	}
 	
 	IEnumerator SpeedUpBall()
 	{
 		var ball = GameObject.FindWithTag ("Ball");
-		var ballSpeed = ball.GetComponent<Ball> ();
-		ballSpeed.speed = 35;
+		var ballScript = ball.GetComponent<Ball> ();
+		ballScript.speed = 35;
 		yield return new WaitForSeconds (15);
 
 		if (PlayerPrefs.GetInt ("Difficulty") == 1)
-			ballSpeed.speed = 20;
+			ballScript.speed = 20;
 
 		if (PlayerPrefs.GetInt ("Difficulty") == 2)
-			ballSpeed.speed = 15;
+			ballScript.speed = 15;
 
 		if (PlayerPrefs.GetInt ("Difficulty") == 3)
-			ballSpeed.speed = 20;
+			ballScript.speed = 20;
 
 		if (PlayerPrefs.GetInt ("Difficulty") == 4)
-			ballSpeed.speed = 30;
+			ballScript.speed = 30;
 	}
 	
 	void FadeInPlayer()
@@ -520,15 +520,15 @@ class Player : MonoBehaviour
 		    Application.platform == RuntimePlatform.IPhonePlayer) 
 		{ 
 			if (Input.touchCount == 0) return; // no finger on the screen: the paddle stays
-			Vector2 playerPosX = Input.GetTouch (0).position; 
-			playerPosX = Camera.main.ScreenToWorldPoint (playerPosX); 
-			GetComponent<Rigidbody2D>().position = new Vector2 (-playerPosX.x, GetComponent<Rigidbody2D>().position.y); 
+			Vector2 pointerPosition = Input.GetTouch (0).position; 
+			pointerPosition = Camera.main.ScreenToWorldPoint (pointerPosition); 
+			GetComponent<Rigidbody2D>().position = new Vector2 (-pointerPosition.x, GetComponent<Rigidbody2D>().position.y); 
 			
 		} else 
 		{ 
-			Vector2 playerPosX = Input.mousePosition; 
-			playerPosX = Camera.main.ScreenToWorldPoint (playerPosX); 
-			GetComponent<Rigidbody2D>().position = new Vector2 (-playerPosX.x, GetComponent<Rigidbody2D>().position.y);
+			Vector2 pointerPosition = Input.mousePosition; 
+			pointerPosition = Camera.main.ScreenToWorldPoint (pointerPosition); 
+			GetComponent<Rigidbody2D>().position = new Vector2 (-pointerPosition.x, GetComponent<Rigidbody2D>().position.y);
 		}
 	}
 }
