@@ -32,8 +32,6 @@ public class SurvivalModeTrolls : MonoBehaviour
 	//blackholes
 	public GameObject[] blackHoles;
 
-	int x;
-
 	//assign it in start so the script knows all references it needs
 	void Start()
 	{
@@ -119,9 +117,7 @@ public class SurvivalModeTrolls : MonoBehaviour
 		if (trollsSurpassed >= PlayerPrefs.GetInt("TrollsSurpassedInSurvival"))
 			PlayerPrefs.SetInt("TrollsSurpassedInSurvival", trollsSurpassed);
 
-		x = 7;
-		if (x == 7)
-			StartStartTrolling();
+		StartStartTrolling();
 	}
 
 	void StartStartTrolling()
@@ -281,20 +277,18 @@ public class SurvivalModeTrolls : MonoBehaviour
 	//hide the ball
 	public void HideBall()
 	{
-		int a = 0;
-		Color a1 = ballObject.GetComponent<SpriteRenderer>().color;
-		a1.a = a;
-		ballObject.GetComponent<SpriteRenderer>().color = a1;
+		Color ballColor = ballObject.GetComponent<SpriteRenderer>().color;
+		ballColor.a = 0;
+		ballObject.GetComponent<SpriteRenderer>().color = ballColor;
 		ballObject.transform.GetChild(0).gameObject.SetActive(false); //disable the trail
 	}
 
 	//show the ball
 	public void ShowBall()
 	{		
-		int a = 1;
-		Color a1 = ballObject.GetComponent<SpriteRenderer>().color;
-		a1.a = a;
-		ballObject.GetComponent<SpriteRenderer>().color = a1;
+		Color ballColor = ballObject.GetComponent<SpriteRenderer>().color;
+		ballColor.a = 1;
+		ballObject.GetComponent<SpriteRenderer>().color = ballColor;
 		ballObject.transform.GetChild(0).gameObject.SetActive(true); //enable the trail
 	}
 
