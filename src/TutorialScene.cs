@@ -16,8 +16,8 @@ public class TutorialScene : MonoBehaviour
 	[SerializeField] GameObject paddle;
 	[SerializeField] GameObject teleportText;
 
-	float x1;
-	float x2;
+	float ballAlpha;
+	float paddleAlpha;
 
 	SpriteRenderer ballRenderer;
 	SpriteRenderer paddleRenderer;
@@ -104,10 +104,10 @@ public class TutorialScene : MonoBehaviour
 	//ramp up the first value in steps of 0.1 until it reaches 1
 	void InvokeColourRamp1()
 	{
-		x1 = x1 += 0.1f;
-		ballRenderer.color = new Color(ballRenderer.color.r, ballRenderer.color.g, ballRenderer.color.b, x1);
+		ballAlpha += 0.1f;
+		ballRenderer.color = new Color(ballRenderer.color.r, ballRenderer.color.g, ballRenderer.color.b, ballAlpha);
 
-		if (x1 >= 1)
+		if (ballAlpha >= 1)
 		{
 			CancelInvoke("InvokeColourRamp1");	
 		}
@@ -116,10 +116,10 @@ public class TutorialScene : MonoBehaviour
 	//ramp up the second value in steps of 0.1 until it reaches 1
 	void InvokeColourRamp2()
 	{
-		x2 = x2 += 0.1f;
-		paddleRenderer.color = new Color(paddleRenderer.color.r, paddleRenderer.color.g, paddleRenderer.color.b, x2);
+		paddleAlpha += 0.1f;
+		paddleRenderer.color = new Color(paddleRenderer.color.r, paddleRenderer.color.g, paddleRenderer.color.b, paddleAlpha);
 
-		if (x2 >= 1)
+		if (paddleAlpha >= 1)
 		{
 			CancelInvoke("InvokeColourRamp2");	
 		}
