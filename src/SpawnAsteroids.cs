@@ -40,13 +40,13 @@ class SpawnAsteroids : MonoBehaviour
         var randomValue = Random.Range(0, 5);
         Vector2 randomAsteroidPos = gameCamera.ScreenToWorldPoint(new Vector3(Screen.width - 47, (Screen.height * 0.7f),
                                                          gameCamera.nearClipPlane));
-        Vector2 randomAsteroidPo1 = gameCamera.ScreenToWorldPoint(new Vector3(45, (Screen.height * 0.7f),
+        Vector2 randomAsteroidPos1 = gameCamera.ScreenToWorldPoint(new Vector3(45, (Screen.height * 0.7f),
                                                          gameCamera.nearClipPlane));
         Vector2 randomAsteroidPos2 = gameCamera.ScreenToWorldPoint(new Vector3(Screen.width - 47, (Screen.height * spawnPositionY1),
                                                          gameCamera.nearClipPlane));
-        Vector2 randomAsteroidPo3 = gameCamera.ScreenToWorldPoint(new Vector3(45, (Screen.height * spawnPositionY1),
+        Vector2 randomAsteroidPos3 = gameCamera.ScreenToWorldPoint(new Vector3(45, (Screen.height * spawnPositionY1),
                                                         gameCamera.nearClipPlane));
-        Vector2 randomAsteroidPo4 = gameCamera.ScreenToWorldPoint(new Vector3(45, (Screen.height * spawnPositionY2),
+        Vector2 randomAsteroidPos4 = gameCamera.ScreenToWorldPoint(new Vector3(45, (Screen.height * spawnPositionY2),
                                                          gameCamera.nearClipPlane));
 
 
@@ -57,7 +57,7 @@ class SpawnAsteroids : MonoBehaviour
 
         if (!(randomValue < 1) && !(randomValue >= 2))
         {
-            Instantiate(asteroids[1], randomAsteroidPo1, asteroids[1].rotation);
+            Instantiate(asteroids[1], randomAsteroidPos1, asteroids[1].rotation);
         }
 
         if (!(randomValue < 2) && !(randomValue >= 3))
@@ -67,12 +67,12 @@ class SpawnAsteroids : MonoBehaviour
 
         if (!(randomValue < 3) && !(randomValue >= 4))
         {
-            Instantiate(asteroids[3], randomAsteroidPo3, asteroids[3].rotation);
+            Instantiate(asteroids[3], randomAsteroidPos3, asteroids[3].rotation);
         }
 
         if (!(randomValue < 4) && !(randomValue > 5))
         {
-            Instantiate(asteroids[4], randomAsteroidPo4, asteroids[4].rotation);
+            Instantiate(asteroids[4], randomAsteroidPos4, asteroids[4].rotation);
         }
     }
 
