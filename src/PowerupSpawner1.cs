@@ -12,22 +12,22 @@ class PowerupSpawner1 : MonoBehaviour
     void SpawnObjects()
     {
         var randomValue = Random.Range(0, 4);
-        if (!(randomValue >= 1))
+        if (randomValue < 1)
         {
             Instantiate(object1, new Vector2(0, 5), object1.rotation);
         }
 
-        if (!(randomValue < 1) && !(randomValue >= 2))
+        if (randomValue >= 1 && randomValue < 2)
         {
             Instantiate(object2, new Vector2(3, 5), object2.rotation);
         }
 
-        if (!(randomValue < 2) && !(randomValue >= 3))
+        if (randomValue >= 2 && randomValue < 3)
         {
             Instantiate(object3, new Vector2(-3, 5), object3.rotation);
         }
 
-        if (!(randomValue < 3) && !(randomValue > 4))
+        if (randomValue >= 3 && randomValue <= 4)
         {
             Instantiate(object4, new Vector2(-2, 5), object4.rotation);
         }

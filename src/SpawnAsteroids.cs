@@ -50,27 +50,27 @@ class SpawnAsteroids : MonoBehaviour
                                                          gameCamera.nearClipPlane));
 
 
-        if (!(randomValue >= 1))
+        if (randomValue < 1)
         {
             Instantiate(asteroids[0], randomAsteroidPos, asteroids[0].rotation);
         }
 
-        if (!(randomValue < 1) && !(randomValue >= 2))
+        if (randomValue >= 1 && randomValue < 2)
         {
             Instantiate(asteroids[1], randomAsteroidPos1, asteroids[1].rotation);
         }
 
-        if (!(randomValue < 2) && !(randomValue >= 3))
+        if (randomValue >= 2 && randomValue < 3)
         {
             Instantiate(asteroids[2], randomAsteroidPos2, asteroids[2].rotation);
         }
 
-        if (!(randomValue < 3) && !(randomValue >= 4))
+        if (randomValue >= 3 && randomValue < 4)
         {
             Instantiate(asteroids[3], randomAsteroidPos3, asteroids[3].rotation);
         }
 
-        if (!(randomValue < 4) && !(randomValue > 5))
+        if (randomValue >= 4 && randomValue <= 5)
         {
             Instantiate(asteroids[4], randomAsteroidPos4, asteroids[4].rotation);
         }
