@@ -20,7 +20,7 @@ class Powerups : MonoBehaviour
     void TouchPlayer()
     {
         playerScript.IncrementPoints();
-        Instantiate(this.attainedPowerUp, transform.position, Quaternion.identity);
+        Instantiate(attainedPowerUp, transform.position, Quaternion.identity);
         ResetObject();
         if (PlayerPrefs.GetInt("Toggle") == 1)
         {
@@ -44,9 +44,9 @@ class Powerups : MonoBehaviour
         Handheld.Vibrate();
     }
 
-    protected void OnTriggerEnter2D(Collider2D @object)
+    protected void OnTriggerEnter2D(Collider2D touchedObject)
     {
-        if (@object.tag == "Player")
+        if (touchedObject.tag == "Player")
         {
             TouchPlayer();
         }
