@@ -25,7 +25,7 @@ class RandomPaddle : MonoBehaviour
         if (hitCount >= 10)
         {
             gameObject.SetActive(false);
-            Instantiate(this.paddleExplosion, transform.position, Quaternion.identity);
+            Instantiate(paddleExplosion, transform.position, Quaternion.identity);
             hitCount = 0;
         }
         if (!gameObject.activeInHierarchy)
@@ -38,23 +38,17 @@ class RandomPaddle : MonoBehaviour
     {
         var randomValue = Random.Range(1, 3);
 
-        var rotationX = paddleTrans.rotation.x;
-        rotationX = 0;
         var rotationWithX = paddleTrans.rotation;
-        rotationWithX.x = rotationX;
+        rotationWithX.x = 0;
         paddleTrans.rotation = rotationWithX;
 
 
-        var rotationY = paddleTrans.rotation.y;
-        rotationY = 0;
         var rotationWithY = paddleTrans.rotation;
-        rotationWithY.y = rotationY;
+        rotationWithY.y = 0;
         paddleTrans.rotation = rotationWithY;
 
-        var rotationZ = paddleTrans.rotation.z;
-        rotationZ = 0;
         var rotationWithZ = paddleTrans.rotation;
-        rotationWithZ.z = rotationZ;
+        rotationWithZ.z = 0;
         paddleTrans.rotation = rotationWithZ;
 
         if (randomValue == 1)
