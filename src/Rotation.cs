@@ -15,8 +15,4 @@ public class Rotation : MonoBehaviour
     {
         trans.Rotate(0, 0, Time.deltaTime * rotationSpeed);
     }
-
-    public void Main()
-    {
-    }
 }
